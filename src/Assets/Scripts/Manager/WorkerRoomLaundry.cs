@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class WorkerRoomLaundry : MonoBehaviour
+{
+    public SpawnNewWorkerRoom spawnNewWorkerRoom;
+
+    public void OnMouseDown()
+    {
+        spawnNewWorkerRoom.spawnLaundryRoom();
+        if (GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().CLEANING_TIME-0.1f>2) {
+			GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().CLEANING_TIME -= 0.1f;
+             
+		}
+    }
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WorkerRoomPersonell : MonoBehaviour
+{
+    public SpawnNewWorkerRoom spawnNewWorkerRoom;
+
+    public void OnMouseDown()
+    {
+        spawnNewWorkerRoom.spawnPersonellRoom();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class guihighscoretext : MonoBehaviour {
+	
+	public UILabel scorelabel;
+	
+}

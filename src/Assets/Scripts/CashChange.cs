@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CashChange : MonoBehaviour
+{
+    public SpriteRenderer numberSprite;
+    public SpriteRenderer signSprite;
+    public Sprite[] numbers;
+    public Sprite[] signs;
+}

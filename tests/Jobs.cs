@@ -1,0 +1,255 @@
+// One test a job of ../shared/JOBS.md, played through the scenes that example/ builds and the engine's clock.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    public static GlobalGameManager start(string click = "OnMouseDown")
+    {
+        Scenes.start();
+        Engine.Frame();
+        GameObject.Find("StartButton").SendMessage(click);
+        Engine.Frame();
+        return GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>();
+    }
+
+    public static GameObject[] all(string name) => Engine.objects.Where(g => g.name == name && g.activeInHierarchy).ToArray();
+    public static string sprite(GameObject g) => g.GetComponent<SpriteRenderer>().sprite.name;
+    public static string sprite(Component c) => sprite(c.gameObject);
+    public static GameObject room(GlobalGameManager game, int i) => game.guestRoomManager.GetComponent<GuestRoomManager>().guestRooms[i];
+    public static GuiWorkerScript worker(GlobalGameManager game, int i) => game.guiWorkerList[i].GetComponent<GuiWorkerScript>();
+    public static Car[] cars() => all("Car(Clone)").Select(g => g.GetComponent<Car>()).ToArray();
+
+    public static void click(GameObject g)
+    {
+        g.SendMessage("OnMouseDown");
+        Engine.Frame();
+    }
+
+    // The popup's sign and number, while it stands.
+    public static string popup() => sprite(GameObject.Find("Sign")) + " " + sprite(GameObject.Find("Number"));
+
+    // Builds a guest room (80 money) and cleans the first one.
+    public static GameObject cleanRoom(GlobalGameManager game)
+    {
+        click(room(game, 0));
+        click(room(game, 0));
+        Engine.Advance(game.CLEANING_TIME);
+        return room(game, 0);
+    }
+}
+
+public class Jobs
+{
+    [Theory]
+    [InlineData("OnMouseDown")]
+    [InlineData("OnClick")]
+    public void J1_start_button_loads_main(string click)
+    {
+        var game = Play.start(click);
+        Assert.Equal("80", game.moneyGUILabel.text);
+        Assert.Single(game.guiWorkerList);
+        Assert.True(Play.worker(game, 0).Available.enabled);
+        var room = Play.room(game, 0);
+        Assert.Equal("room_action_add_0", Play.sprite(room));
+        Assert.Equal("(0.7, -1.3)", room.transform.position.ToString());
+        Assert.Equal("(0.7, -3.1)", GameObject.Find("WorkerRoom(Clone)").transform.position.ToString());
+        Assert.NotNull(GameObject.Find("LaundryButton"));
+        Assert.NotNull(GameObject.Find("PersonnelButton"));
+        var car = Play.cars().Single();
+        Engine.Advance(1);
+        Assert.InRange(car.transform.position.x, -23.4f + 1, -3.4f - 1);
+    }
+
+    [Fact]
+    public void J2_cars_park_in_the_first_free_spot_wait_and_drive_off()
+    {
+        var game = Play.start();
+        var first = Play.cars().Single();
+        for (int i = 0; i < 4; i++) game.carManager.spawnNewCar();
+        var parked = Play.cars();
+        Engine.Advance(4);
+        Assert.Equal(new[] { -3.4, -5.4, -7.4, -9.4, -11.4 }, parked.Select(c => System.Math.Round(c.transform.position.x, 2)));
+        foreach (var car in parked)
+        {
+            Assert.InRange(car.waitingTime, 7, 14);
+            Assert.Single(car.cars.Take(5), m => m.activeSelf);
+            Assert.False(car.cars[5].activeSelf);
+            Assert.Equal(car.transform.position.y - 1, car.transform.Find("Timer_seltaza(Clone)").position.y);
+        }
+        Engine.Advance(first.waitingTime - 4);
+        Assert.False(first.GetComponent<BoxCollider2D>().enabled);
+        Assert.Null(first.transform.Find("Timer_seltaza(Clone)"));
+        Engine.Advance(3.9f);
+        Assert.True(first != null && first.transform.position.x > -3.4f);
+        Engine.Advance(0.2f);
+        Assert.True(first == null);
+        Engine.Advance(14);
+        Assert.Contains(Play.cars(), c => !parked.Contains(c));
+    }
+
+    [Fact]
+    public void J3_building_a_guest_room_costs_80()
+    {
+        var game = Play.start();
+        var room = Play.room(game, 0);
+        Play.click(room);
+        Assert.Equal("0", game.moneyGUILabel.text);
+        Assert.Equal("sign_minus number_8", Play.popup());
+        Assert.Equal("room_1", Play.sprite(room));
+        Assert.True(room.GetComponent<SpawnNewGuestRoom>().dirtyTimer.GetComponent<SpriteRenderer>().enabled);
+        var added = Play.room(game, 1);
+        Assert.Equal("room_action_add_0", Play.sprite(added));
+        Assert.Equal("(2.9, -1.3)", added.transform.position.ToString());
+        var popup = GameObject.Find("CashChange(Clone)");
+        Engine.Advance(1.4f);
+        Assert.True(popup.transform.position.y > room.transform.position.y);
+        Engine.Advance(0.2f);
+        Assert.True(popup == null);
+    }
+
+    [Fact]
+    public void J4_a_free_worker_cleans_a_dirty_room()
+    {
+        var game = Play.start();
+        var room = Play.room(game, 0);
+        Play.click(room);
+        Play.click(room);
+        var worker = Play.worker(game, 0);
+        Assert.True(worker.Working.enabled && !worker.Available.enabled);
+        Assert.Equal(room.transform.position.ToString(), Play.all("Timer_seltaza(Clone)").Last().transform.position.ToString());
+        Engine.Advance(2.9f);
+        Assert.Equal("room_1", Play.sprite(room));
+        Engine.Advance(0.2f);
+        Assert.Equal("room_0", Play.sprite(room));
+        Assert.True(worker.Available.enabled && !worker.Working.enabled);
+        Assert.Equal(GuestRoom.RoomState.CLEAN, room.GetComponent<GuestRoom>().roomState);
+    }
+
+    [Fact]
+    public void J5_a_parked_car_checks_into_a_clean_room_and_pays_when_the_guests_leave()
+    {
+        var game = Play.start();
+        var room = Play.cleanRoom(game);
+        Engine.Advance(1);
+        var car = Play.cars()[0];
+        Play.click(car.gameObject);
+        Assert.True(car == null);
+        Assert.Equal(0, game.carManager.spawnNewCar().GetComponent<Car>().parkingSpotID);
+        int guests = int.Parse(Play.sprite(room).Substring(5));
+        Assert.InRange(guests, 4, 8);
+        Assert.Equal(GuestRoom.RoomState.OCCUPIED, room.GetComponent<GuestRoom>().roomState);
+        Engine.Advance(guests - 0.1f);
+        Assert.Equal("0", game.moneyGUILabel.text);
+        Engine.Advance(0.2f);
+        Assert.Equal("room_1", Play.sprite(room));
+        Assert.True(room.GetComponent<SpawnNewGuestRoom>().dirtyTimer.GetComponent<SpriteRenderer>().enabled);
+        Assert.Contains(game.moneyGUILabel.text, new[] { "20", "30" });
+        Assert.Equal("sign_plus number_" + game.money / 10, Play.popup());
+    }
+
+    [Fact]
+    public void J6_a_laundry_costs_90_and_shortens_the_cleaning_time()
+    {
+        var game = Play.start();
+        game.money = 200;
+        var room = GameObject.Find("WorkerRoom(Clone)");
+        Play.click(GameObject.Find("LaundryButton"));
+        Assert.Equal("110", game.moneyGUILabel.text);
+        Assert.Equal("sign_minus number_9", Play.popup());
+        Assert.Equal("workerroom_laundry", Play.sprite(room));
+        Assert.Equal(2.9f, game.CLEANING_TIME, 3);
+        Assert.All(new[] { "EmptyRoom", "LaundryButton", "PersonnelButton" }, n => Assert.False(room.transform.Find(n).gameObject.activeSelf));
+        var added = Play.all("WorkerRoom(Clone)(Clone)").Single();
+        Assert.Equal("(2.9, -3.1)", added.transform.position.ToString());
+        Assert.True(added.transform.Find("LaundryButton").gameObject.activeInHierarchy);
+        Assert.True(added.transform.Find("PersonnelButton").gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void J7_a_personnel_room_costs_100_and_adds_a_worker()
+    {
+        var game = Play.start();
+        game.money = 200;
+        var room = GameObject.Find("WorkerRoom(Clone)");
+        Play.click(GameObject.Find("PersonnelButton"));
+        Assert.Equal("100", game.moneyGUILabel.text);
+        Assert.Equal("sign_minus number_10", Play.popup());
+        Assert.Equal("workerroom_personnel", Play.sprite(room));
+        Assert.Equal(2, game.guiWorkerList.Count);
+        Assert.True(Play.worker(game, 1).Available.enabled);
+        Assert.Single(Play.all("WorkerRoom(Clone)(Clone)"));
+    }
+
+    [Fact]
+    public void J8_after_300_seconds_the_money_is_the_high_score_and_clicks_do_nothing()
+    {
+        var game = Play.start();
+        Engine.Advance(299.9f);
+        Assert.False(game.inHighScoreMode);
+        Assert.False(game.highscorelabel.enabled);
+        game.money = 170;
+        Engine.Advance(0.2f);
+        Assert.Same(game.guiCamera.transform, GameObject.Find("HighscoreGUI(Clone)").transform.parent);
+        Assert.True(game.highscorelabel.enabled);
+        Assert.Equal("170", game.highscorelabel.text);
+        Assert.Equal("highscore_timer_9", Play.sprite(game.highscoretimer));
+        var car = Play.cars()[0];
+        Play.click(Play.room(game, 0));
+        Play.click(car.gameObject);
+        Assert.Equal(170, game.money);
+        Assert.Equal("room_action_add_0", Play.sprite(Play.room(game, 0)));
+        Assert.True(car != null);
+    }
+
+    [Fact]
+    public void J9_dragging_the_background_scrolls_the_camera_between_0_and_100()
+    {
+        Play.start();
+        var background = GameObject.Find("Background");
+        var holder = GameObject.Find("CameraHolder").transform;
+        void drag(float from, float to)
+        {
+            Input.mousePosition = new Vector3(from, 0, 0);
+            background.SendMessage("OnMouseDown");
+            Input.mousePosition = new Vector3(to, 0, 0);
+            background.SendMessage("OnMouseDrag");
+        }
+        drag(500, 300);
+        Assert.Equal(2, holder.position.x, 3);
+        drag(300, 700);
+        Assert.Equal(2, holder.position.x, 3);
+        drag(10000, 0);
+        Assert.Equal(2, holder.position.x, 3);
+    }
+
+    [Fact]
+    public void J10_the_start_button_shows_hover_down_and_normal()
+    {
+        Scenes.start();
+        Engine.Frame();
+        var button = GameObject.Find("StartButton");
+        Assert.Equal("button_start_0", Play.sprite(button));
+        foreach (var (message, shown) in new[] { ("OnMouseOver", 1), ("OnMouseExit", 0), ("OnMouseDown", 2), ("OnMouseOver", 2), ("OnMouseUp", 0) })
+        {
+            button.SendMessage(message);
+            Assert.Equal("button_start_" + shown, Play.sprite(button));
+        }
+    }
+
+    [Fact]
+    public void J11_the_viewport_camera_follows_its_anchors()
+    {
+        Play.start();
+        Assert.Equal(0.2f, Camera.main.rect.y, 3);
+        Assert.Equal(0.8f, Camera.main.rect.height, 3);
+        Assert.Equal(4, Camera.main.orthographicSize, 3);
+        GameObject.Find("BottomRight").transform.localPosition = new Vector3(1.33f, -0.2f, 0);
+        Engine.Frame();
+        Assert.Equal(0.4f, Camera.main.rect.y, 3);
+        Assert.Equal(3, Camera.main.orthographicSize, 3);
+    }
+}

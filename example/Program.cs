@@ -20,10 +20,7 @@ public static class Program
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 2 && int.TryParse(words[0], out int n) && n >= 1 && n <= listed.Length && messages.Contains(words[1]))
-            {
-                listed[n - 1].SendMessage(words[1]);
-                Engine.Frame();
-            }
+                click(listed[n - 1], words[1]);
             else if (words.Length == 3 && words[0] == "mouse" && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float y))
                 Input.mousePosition = new Vector3(x, y, 0);
             else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], out float seconds))
@@ -35,6 +32,14 @@ public static class Program
             }
             listed = print();
         }
+    }
+
+    // A click reaches an object only through its enabled collider, then one frame runs.
+    public static void click(GameObject target, string message)
+    {
+        var collider = target.GetComponent<BoxCollider2D>();
+        if (collider != null && collider.enabled) target.SendMessage(message);
+        Engine.Frame();
     }
 
     static GameObject[] print()

@@ -11,8 +11,7 @@ public static class Play
     {
         Scenes.start();
         Engine.Frame();
-        GameObject.Find("StartButton").SendMessage(click);
-        Engine.Frame();
+        Program.click(GameObject.Find("StartButton"), click);
         return GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>();
     }
 
@@ -23,11 +22,7 @@ public static class Play
     public static GuiWorkerScript worker(GlobalGameManager game, int i) => game.guiWorkerList[i].GetComponent<GuiWorkerScript>();
     public static Car[] cars() => all("Car(Clone)").Select(g => g.GetComponent<Car>()).ToArray();
 
-    public static void click(GameObject g)
-    {
-        g.SendMessage("OnMouseDown");
-        Engine.Frame();
-    }
+    public static void click(GameObject g) => Program.click(g, "OnMouseDown");
 
     // The popup's sign and number, while it stands.
     public static string popup() => sprite(GameObject.Find("Sign")) + " " + sprite(GameObject.Find("Number"));
@@ -71,7 +66,9 @@ public class Jobs
         var first = Play.cars().Single();
         for (int i = 0; i < 4; i++) game.carManager.spawnNewCar();
         var parked = Play.cars();
+        Assert.Null(game.carManager.spawnNewCar());
         Engine.Advance(4);
+        Assert.Equal(5, Play.cars().Length);
         Assert.Equal(new[] { -3.4, -5.4, -7.4, -9.4, -11.4 }, parked.Select(c => System.Math.Round(c.transform.position.x, 2)));
         foreach (var car in parked)
         {
@@ -214,9 +211,9 @@ public class Jobs
         void drag(float from, float to)
         {
             Input.mousePosition = new Vector3(from, 0, 0);
-            background.SendMessage("OnMouseDown");
+            Program.click(background, "OnMouseDown");
             Input.mousePosition = new Vector3(to, 0, 0);
-            background.SendMessage("OnMouseDrag");
+            Program.click(background, "OnMouseDrag");
         }
         drag(500, 300);
         Assert.Equal(2, holder.position.x, 3);

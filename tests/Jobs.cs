@@ -24,6 +24,14 @@ public static class Play
 
     public static void click(GameObject g) => Program.click(g, "OnMouseDown");
 
+    // A car's random model and waiting time.
+    public static void checkCar(Car car)
+    {
+        Assert.InRange(car.waitingTime, 7, 14);
+        Assert.Single(car.cars.Take(5), m => m.activeSelf);
+        Assert.False(car.cars[5].activeSelf);
+    }
+
     // The popup's sign and number, while it stands.
     public static string popup() => sprite(GameObject.Find("Sign")) + " " + sprite(GameObject.Find("Number"));
 
@@ -64,28 +72,33 @@ public class Jobs
     {
         var game = Play.start();
         var first = Play.cars().Single();
-        for (int i = 0; i < 4; i++) game.carManager.spawnNewCar();
-        var parked = Play.cars();
+        Engine.Advance(3.9f);
+        Assert.Single(Play.cars());
+        Engine.Advance(0.2f);
+        Assert.Equal(-3.4, System.Math.Round(first.transform.position.x, 2));
+        Engine.Advance(2.5f);
+        Assert.Equal(3, Play.cars().Length);
+        game.carManager.spawnNewCar();
+        var last = game.carManager.spawnNewCar().GetComponent<Car>();
+        double arrived = Engine.time;
         Assert.Null(game.carManager.spawnNewCar());
+        var parked = Play.cars();
         Engine.Advance(4);
-        Assert.Equal(5, Play.cars().Length);
-        Assert.Equal(new[] { -3.4, -5.4, -7.4, -9.4, -11.4 }, parked.Select(c => System.Math.Round(c.transform.position.x, 2)));
-        foreach (var car in parked)
+        Assert.Equal(new[] { -5.4, -7.4, -9.4, -11.4 }, parked.Skip(1).Select(c => System.Math.Round(c.transform.position.x, 2)));
+        foreach (var car in parked.Skip(1))
         {
-            Assert.InRange(car.waitingTime, 7, 14);
-            Assert.Single(car.cars.Take(5), m => m.activeSelf);
-            Assert.False(car.cars[5].activeSelf);
+            Play.checkCar(car);
             Assert.Equal(car.transform.position.y - 1, car.transform.Find("Timer_seltaza(Clone)").position.y);
         }
-        Engine.Advance(first.waitingTime - 4);
-        Assert.False(first.GetComponent<BoxCollider2D>().enabled);
-        Assert.Null(first.transform.Find("Timer_seltaza(Clone)"));
+        Engine.Advance((float)(arrived + last.waitingTime - Engine.time) + 0.05f);
+        Assert.False(last.GetComponent<BoxCollider2D>().enabled);
+        Assert.Null(last.transform.Find("Timer_seltaza(Clone)"));
+        while (game.carManager.spawnNewCar() != null) { }
+        Assert.Equal(5, Play.cars().Count(c => c.GetComponent<BoxCollider2D>().enabled));
         Engine.Advance(3.9f);
-        Assert.True(first != null && first.transform.position.x > -3.4f);
+        Assert.True(last != null && last.transform.position.x > -11.4f);
         Engine.Advance(0.2f);
-        Assert.True(first == null);
-        Engine.Advance(14);
-        Assert.Contains(Play.cars(), c => !parked.Contains(c));
+        Assert.True(last == null);
     }
 
     [Fact]
@@ -112,9 +125,11 @@ public class Jobs
     public void J4_a_free_worker_cleans_a_dirty_room()
     {
         var game = Play.start();
+        game.money = 160;
         var room = Play.room(game, 0);
         Play.click(room);
         Play.click(room);
+        Assert.Equal(80, game.money);
         var worker = Play.worker(game, 0);
         Assert.True(worker.Working.enabled && !worker.Available.enabled);
         Assert.Equal(room.transform.position.ToString(), Play.all("Timer_seltaza(Clone)").Last().transform.position.ToString());
@@ -132,20 +147,26 @@ public class Jobs
         var game = Play.start();
         var room = Play.cleanRoom(game);
         Engine.Advance(1);
-        var car = Play.cars()[0];
-        Play.click(car.gameObject);
-        Assert.True(car == null);
-        Assert.Equal(0, game.carManager.spawnNewCar().GetComponent<Car>().parkingSpotID);
-        int guests = int.Parse(Play.sprite(room).Substring(5));
-        Assert.InRange(guests, 4, 8);
-        Assert.Equal(GuestRoom.RoomState.OCCUPIED, room.GetComponent<GuestRoom>().roomState);
-        Engine.Advance(guests - 0.1f);
-        Assert.Equal("0", game.moneyGUILabel.text);
-        Engine.Advance(0.2f);
-        Assert.Equal("room_1", Play.sprite(room));
-        Assert.True(room.GetComponent<SpawnNewGuestRoom>().dirtyTimer.GetComponent<SpriteRenderer>().enabled);
-        Assert.Contains(game.moneyGUILabel.text, new[] { "20", "30" });
-        Assert.Equal("sign_plus number_" + game.money / 10, Play.popup());
+        for (int money = 0; money < 300; money = game.money)
+        {
+            var car = Play.cars().First(c => c.GetComponent<BoxCollider2D>().enabled);
+            Play.checkCar(car);
+            Play.click(car.gameObject);
+            Assert.True(car == null);
+            int guests = int.Parse(Play.sprite(room).Substring(5));
+            Assert.InRange(guests, 4, 8);
+            Assert.Equal(GuestRoom.RoomState.OCCUPIED, room.GetComponent<GuestRoom>().roomState);
+            Engine.Advance(guests - 0.1f);
+            Assert.Equal(money, game.money);
+            Engine.Advance(0.2f);
+            Assert.Equal("room_1", Play.sprite(room));
+            Assert.True(room.GetComponent<SpawnNewGuestRoom>().dirtyTimer.GetComponent<SpriteRenderer>().enabled);
+            Assert.Contains(game.money - money, new[] { 20, 30 });
+            Assert.Equal(game.money.ToString(), game.moneyGUILabel.text);
+            Assert.Equal("sign_plus number_" + (game.money - money) / 10, Play.popup());
+            Play.click(room);
+            Engine.Advance(game.CLEANING_TIME);
+        }
     }
 
     [Fact]
@@ -185,7 +206,8 @@ public class Jobs
     public void J8_after_300_seconds_the_money_is_the_high_score_and_clicks_do_nothing()
     {
         var game = Play.start();
-        Engine.Advance(299.9f);
+        var room = Play.cleanRoom(game);
+        Engine.Advance(299.9f - game.CLEANING_TIME);
         Assert.False(game.inHighScoreMode);
         Assert.False(game.highscorelabel.enabled);
         game.money = 170;
@@ -194,11 +216,12 @@ public class Jobs
         Assert.True(game.highscorelabel.enabled);
         Assert.Equal("170", game.highscorelabel.text);
         Assert.Equal("highscore_timer_9", Play.sprite(game.highscoretimer));
-        var car = Play.cars()[0];
-        Play.click(Play.room(game, 0));
+        var car = Play.cars().First(c => c.GetComponent<BoxCollider2D>().enabled);
+        Play.click(Play.room(game, 1));
         Play.click(car.gameObject);
         Assert.Equal(170, game.money);
-        Assert.Equal("room_action_add_0", Play.sprite(Play.room(game, 0)));
+        Assert.Equal("room_action_add_0", Play.sprite(Play.room(game, 1)));
+        Assert.Equal("room_0", Play.sprite(room));
         Assert.True(car != null);
     }
 

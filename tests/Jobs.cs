@@ -96,7 +96,7 @@ public class Jobs
         while (game.carManager.spawnNewCar() != null) { }
         Assert.Equal(5, Play.cars().Count(c => c.GetComponent<BoxCollider2D>().enabled));
         Engine.Advance(3.9f);
-        Assert.True(last != null && last.transform.position.x > -11.4f);
+        Assert.True(last != null && last.transform.position.x > 4);
         Engine.Advance(0.2f);
         Assert.True(last == null);
     }

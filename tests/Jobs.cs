@@ -169,37 +169,27 @@ public class Jobs
         }
     }
 
-    [Fact]
-    public void J6_a_laundry_costs_90_and_shortens_the_cleaning_time()
+    [Theory]
+    [InlineData("LaundryButton", "110", "sign_minus number_9", "workerroom_laundry", 1, 2.9f)]
+    [InlineData("PersonnelButton", "100", "sign_minus number_10", "workerroom_personnel", 2, 3f)]
+    public void J6_J7_a_laundry_or_personnel_room_is_built_and_shortens_cleaning_or_adds_a_worker(
+        string button, string money, string popup, string sprite, int workers, float cleaningTime)
     {
         var game = Play.start();
         game.money = 200;
         var room = GameObject.Find("WorkerRoom(Clone)");
-        Play.click(GameObject.Find("LaundryButton"));
-        Assert.Equal("110", game.moneyGUILabel.text);
-        Assert.Equal("sign_minus number_9", Play.popup());
-        Assert.Equal("workerroom_laundry", Play.sprite(room));
-        Assert.Equal(2.9f, game.CLEANING_TIME, 3);
+        Play.click(GameObject.Find(button));
+        Assert.Equal(money, game.moneyGUILabel.text);
+        Assert.Equal(popup, Play.popup());
+        Assert.Equal(sprite, Play.sprite(room));
+        Assert.Equal(cleaningTime, game.CLEANING_TIME, 3);
+        Assert.Equal(workers, game.guiWorkerList.Count);
+        Assert.All(game.guiWorkerList, w => Assert.True(w.GetComponent<GuiWorkerScript>().Available.enabled));
         Assert.All(new[] { "EmptyRoom", "LaundryButton", "PersonnelButton" }, n => Assert.False(room.transform.Find(n).gameObject.activeSelf));
         var added = Play.all("WorkerRoom(Clone)(Clone)").Single();
         Assert.Equal("(2.9, -3.1)", added.transform.position.ToString());
         Assert.True(added.transform.Find("LaundryButton").gameObject.activeInHierarchy);
         Assert.True(added.transform.Find("PersonnelButton").gameObject.activeInHierarchy);
-    }
-
-    [Fact]
-    public void J7_a_personnel_room_costs_100_and_adds_a_worker()
-    {
-        var game = Play.start();
-        game.money = 200;
-        var room = GameObject.Find("WorkerRoom(Clone)");
-        Play.click(GameObject.Find("PersonnelButton"));
-        Assert.Equal("100", game.moneyGUILabel.text);
-        Assert.Equal("sign_minus number_10", Play.popup());
-        Assert.Equal("workerroom_personnel", Play.sprite(room));
-        Assert.Equal(2, game.guiWorkerList.Count);
-        Assert.True(Play.worker(game, 1).Available.enabled);
-        Assert.Single(Play.all("WorkerRoom(Clone)(Clone)"));
     }
 
     [Fact]

@@ -17,7 +17,6 @@ public static class Play
 
     public static GameObject[] all(string name) => Engine.objects.Where(g => g.name == name && g.activeInHierarchy).ToArray();
     public static string sprite(GameObject g) => g.GetComponent<SpriteRenderer>().sprite.name;
-    public static string sprite(Component c) => sprite(c.gameObject);
     public static GameObject room(GlobalGameManager game, int i) => game.guestRoomManager.GetComponent<GuestRoomManager>().guestRooms[i];
     public static GuiWorkerScript worker(GlobalGameManager game, int i) => game.guiWorkerList[i].GetComponent<GuiWorkerScript>();
     public static Car[] cars() => all("Car(Clone)").Select(g => g.GetComponent<Car>()).ToArray();

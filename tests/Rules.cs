@@ -6,7 +6,7 @@ using Xunit;
 public class Rules
 {
     [Fact]
-    public void Too_little_money_builds_nothing_and_laundry_clicks_stop_above_2_seconds()
+    public void Too_little_money_builds_nothing_and_leaves_cleaning_time()
     {
         var game = Play.start();
         game.money = 79;
@@ -20,7 +20,7 @@ public class Rules
         for (int i = 0; i < 15; i++) Play.click(GameObject.Find("LaundryButton"));
         Assert.Equal(89, game.money);
         Assert.Empty(Play.all("WorkerRoom(Clone)(Clone)"));
-        Assert.True(game.CLEANING_TIME > 2 && game.CLEANING_TIME < 2.05f);
+        Assert.Equal(3f, game.CLEANING_TIME);
     }
 
     [Fact]

@@ -7,8 +7,9 @@ public class WorkerRoomLaundry : MonoBehaviour
 
     public void OnMouseDown()
     {
+        bool wasAllowed = spawnNewWorkerRoom.allowedToSpawnNewRoom;
         spawnNewWorkerRoom.spawnLaundryRoom();
-        if (GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().CLEANING_TIME-0.1f>2) {
+        if (wasAllowed && !spawnNewWorkerRoom.allowedToSpawnNewRoom && GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().CLEANING_TIME-0.1f>2) {
 			GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().CLEANING_TIME -= 0.1f;
              
 		}

@@ -41,7 +41,7 @@ public class GlobalGameManager: MonoBehaviour {
     public IEnumerator showHighscorescreen() {
 		yield return new WaitForSeconds(300);
 		inHighScoreMode = true;
-		GameObject bla = NGUITools.AddChild(guiCamera.gameObject,highscoreGui);
+		NGUITools.AddChild(guiCamera.gameObject,highscoreGui);
 		Debug.Log(money);
 		setText();
 	}

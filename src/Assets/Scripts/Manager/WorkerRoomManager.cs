@@ -9,9 +9,9 @@ public class WorkerRoomManager : MonoBehaviour
 	// Use this for initialization
 	public void Start()
 	{
-		spawnInitialGuestRoom();
+		spawnInitialWorkerRoom();
 	}
-    private void spawnInitialGuestRoom() { 
+    private void spawnInitialWorkerRoom() { 
         GameObject go = Instantiate(workerRoomPrefab, new Vector3(0.7f, -3.1f, 0), new Quaternion(0, 0, 0, 0)) as GameObject;
         go.transform.parent = transform;
     }

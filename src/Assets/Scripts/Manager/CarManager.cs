@@ -22,8 +22,8 @@ public class CarManager : MonoBehaviour
 			go.GetComponent<Car>().waitingTime = Random.Range(7,15);
 			iTween.MoveTo(go, iTween.Hash("time",4,"position",carPositions[freePosition]));
 			StartCoroutine(removeCarFromParkingLotDueToOvertime(go.GetComponent<Car>().waitingTime,go));
-			Vector3 temp = new Vector3(go.transform.position.x,go.transform.position.y-1f,go.transform.position.z);
-			GameObject timerGO = GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().spawnTimer(temp,go.GetComponent<Car>().waitingTime);
+			Vector3 timerPosition = new Vector3(go.transform.position.x,go.transform.position.y-1f,go.transform.position.z);
+			GameObject timerGO = GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().spawnTimer(timerPosition,go.GetComponent<Car>().waitingTime);
 			timerGO.transform.parent = go.transform;
 			return go;
 

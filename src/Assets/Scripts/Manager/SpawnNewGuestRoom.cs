@@ -20,8 +20,8 @@ public class SpawnNewGuestRoom : MonoBehaviour {
 		if(!globalGameManager.inHighScoreMode){	
 	        if (allowedToSpawnNewRoom && canAffordRoom())
 	        {
-	            float newWorkerXPosition = gameObject.transform.position.x + GetComponent<BoxCollider2D>().size.x;
-	            GameObject go = Instantiate(guestRoom, new Vector3(newWorkerXPosition, -1.3f, 0), new Quaternion(0, 0, 0, 0)) as GameObject;
+	            float newRoomXPosition = gameObject.transform.position.x + GetComponent<BoxCollider2D>().size.x;
+	            GameObject go = Instantiate(guestRoom, new Vector3(newRoomXPosition, -1.3f, 0), new Quaternion(0, 0, 0, 0)) as GameObject;
 	            go.transform.parent = globalGameManager.guestRoomManager.transform;
 	            guestRoomManager.guestRooms.Add(go);
 	            allowedToSpawnNewRoom = false;

@@ -23,17 +23,17 @@ public class SpawnNewWorkerRoom : MonoBehaviour
         
     }
 
-    private void spawnNewWorkerRoom(WorkerRoom.WorkerRoomType tempType)
+    private void spawnNewWorkerRoom(WorkerRoom.WorkerRoomType roomType)
     {
-        if (allowedToSpawnNewRoom && canAffordRoom(tempType))
+        if (allowedToSpawnNewRoom && canAffordRoom(roomType))
         {
-            float newWorkerXPosition = gameObject.transform.position.x + GetComponent<BoxCollider2D>().size.x;
-            GameObject go = Instantiate(workerRoom, new Vector3(newWorkerXPosition, -3.1f, 0), new Quaternion(0, 0, 0, 0)) as GameObject;
-            go.GetComponent<WorkerRoom>().workerRoomType = tempType;
+            float newRoomXPosition = gameObject.transform.position.x + GetComponent<BoxCollider2D>().size.x;
+            GameObject go = Instantiate(workerRoom, new Vector3(newRoomXPosition, -3.1f, 0), new Quaternion(0, 0, 0, 0)) as GameObject;
+            go.GetComponent<WorkerRoom>().workerRoomType = roomType;
             go.transform.parent = globalGameManager.workerRoomManager.transform;
             workerRoomManager.workerRooms.Add(go);
             allowedToSpawnNewRoom = false;
-            if (tempType == WorkerRoom.WorkerRoomType.LAUNDRY)
+            if (roomType == WorkerRoom.WorkerRoomType.LAUNDRY)
             {
                 globalGameManager.money -= 90;
                 globalGameManager.updateMoney();
@@ -42,7 +42,7 @@ public class SpawnNewWorkerRoom : MonoBehaviour
                 GameObject.Find("GlobalGameManager").GetComponent<GlobalGameManager>().spawnMoneyChange(gameObject.transform.position, -90);
 
             }
-            else if (tempType == WorkerRoom.WorkerRoomType.PERSONELL)
+            else if (roomType == WorkerRoom.WorkerRoomType.PERSONELL)
             {
                 globalGameManager.money -= 100;
                 globalGameManager.updateMoney();
@@ -58,11 +58,11 @@ public class SpawnNewWorkerRoom : MonoBehaviour
         }
     }
 
-    public bool canAffordRoom(WorkerRoom.WorkerRoomType tempType)
+    public bool canAffordRoom(WorkerRoom.WorkerRoomType roomType)
     {
         int price = 0;
-        if (tempType == WorkerRoom.WorkerRoomType.LAUNDRY) { price = 90; }
-        else if (tempType == WorkerRoom.WorkerRoomType.PERSONELL) { price = 100; }
+        if (roomType == WorkerRoom.WorkerRoomType.LAUNDRY) { price = 90; }
+        else if (roomType == WorkerRoom.WorkerRoomType.PERSONELL) { price = 100; }
         if (price<=globalGameManager.money)
         {
             return true;

@@ -12,10 +12,10 @@ public class Car : MonoBehaviour {
 		int rnd = Random.Range(0,5);
 		for(int i = 0;i<5;i++){
 			if (i != rnd){
-				cars[i].gameObject.SetActive(false);
+				cars[i].SetActive(false);
 			}
 		}
-		cars[5].gameObject.SetActive(false);
+		cars[5].SetActive(false);
 	}
 	// Use this for initialization
 	public void Start () {

@@ -31,7 +31,7 @@ public class SpawnNewGuestRoom : MonoBehaviour {
 	            this.GetComponent<SpriteRenderer>().sprite = roomSprites[1];
 			dirtyTimer.GetComponent<SpriteRenderer>().enabled = true;
        	 }else{
-            if (!(this.GetComponent<SpriteRenderer>().sprite).name.Equals("room_action_add_0")) {
+            if (!this.GetComponent<SpriteRenderer>().sprite.name.Equals("room_action_add_0")) {
                 if (workerIsAvailable()&&allowRoomCleaning()) {
 					Debug.Log(globalGameManager.CLEANING_TIME);
                     StartCoroutine(cleaningTimer(globalGameManager.CLEANING_TIME));

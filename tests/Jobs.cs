@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, played through the scenes that example/ builds and the engine's clock.
+// One test for each thing the game does, played through the scenes that example/ builds and the engine's clock.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,7 +49,7 @@ public class Jobs
     [Theory]
     [InlineData("OnMouseDown")]
     [InlineData("OnClick")]
-    public void J1_start_button_loads_main(string click)
+    public void Start_button_loads_main(string click)
     {
         var game = Play.start(click);
         Assert.Equal("80", game.moneyGUILabel.text);
@@ -67,7 +67,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J2_cars_park_in_the_first_free_spot_wait_and_drive_off()
+    public void Cars_park_in_the_first_free_spot_wait_and_drive_off()
     {
         var game = Play.start();
         var first = Play.cars().Single();
@@ -101,7 +101,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J3_building_a_guest_room_costs_80()
+    public void Building_a_guest_room_costs_80()
     {
         var game = Play.start();
         var room = Play.room(game, 0);
@@ -121,7 +121,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J4_a_free_worker_cleans_a_dirty_room()
+    public void A_free_worker_cleans_a_dirty_room()
     {
         var game = Play.start();
         game.money = 160;
@@ -141,7 +141,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J5_a_parked_car_checks_into_a_clean_room_and_pays_when_the_guests_leave()
+    public void A_parked_car_checks_into_a_clean_room_and_pays_when_the_guests_leave()
     {
         var game = Play.start();
         var room = Play.cleanRoom(game);
@@ -171,7 +171,7 @@ public class Jobs
     [Theory]
     [InlineData("LaundryButton", "110", "sign_minus number_9", "workerroom_laundry", 1, 2.9f)]
     [InlineData("PersonnelButton", "100", "sign_minus number_10", "workerroom_personnel", 2, 3f)]
-    public void J6_J7_a_laundry_or_personnel_room_is_built_and_shortens_cleaning_or_adds_a_worker(
+    public void A_laundry_or_personnel_room_is_built_and_shortens_cleaning_or_adds_a_worker(
         string button, string money, string popup, string sprite, int workers, float cleaningTime)
     {
         var game = Play.start();
@@ -192,7 +192,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J8_after_300_seconds_the_money_is_the_high_score_and_clicks_do_nothing()
+    public void After_300_seconds_the_money_is_the_high_score_and_clicks_do_nothing()
     {
         var game = Play.start();
         var room = Play.cleanRoom(game);
@@ -215,7 +215,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J9_dragging_the_background_scrolls_the_camera_between_0_and_100()
+    public void Dragging_the_background_scrolls_the_camera_between_0_and_100()
     {
         Play.start();
         var background = GameObject.Find("Background");
@@ -236,7 +236,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J10_the_start_button_shows_hover_down_and_normal()
+    public void The_start_button_shows_hover_down_and_normal()
     {
         Scenes.start();
         Engine.Frame();
@@ -250,7 +250,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J11_the_viewport_camera_follows_its_anchors()
+    public void The_viewport_camera_follows_its_anchors()
     {
         Play.start();
         Assert.Equal(0.2f, Camera.main.rect.y, 3);
